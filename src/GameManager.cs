@@ -96,6 +96,9 @@ public class GameManager : MonoBehaviour {
 			if (storyPanelOnce) {
 				storyPanel.SetActive (true);
 				storyPanelOnce = false;
+				// Loading has just ended: hide its panel and resume audio once, so a later pause holds.
+				loadingPanel.SetActive (false);
+				AudioListener.pause = false;
 			}
 			if (Input.GetKey (KeyCode.Escape)) {
 				AudioListener.pause = true;
@@ -103,10 +106,6 @@ public class GameManager : MonoBehaviour {
 				Time.timeScale = 0;
 				AudioListener.pause = true;
 			}
-			// Runs every frame after loading, so it unpauses audio right after the Escape branch
-			// above pauses it.
-			loadingPanel.SetActive (false);
-			AudioListener.pause = false;
 
 			
 			if(!missionObjectiveComplete){
