@@ -56,10 +56,14 @@ public static class Program {
 		Say ("Next: " + Application.loadedLevelName + " shows card 2 " + On (Scenes.levelSelection.Levels [1]) + ", start button " + On (Scenes.levelSelection.startMission) + ", lock " + On (Scenes.levelSelection.levellock));
 	}
 
-	static void RunUntil (Func<bool> done, float seconds) {
+	/// <summary>
+	/// Runs frames until done or seconds have passed; says whether it is done.
+	/// </summary>
+	public static bool RunUntil (Func<bool> done, float seconds) {
 		for (float t = 0; t < seconds && !done (); t += Engine.fixedStep) {
 			Engine.RunFrame ();
 		}
+		return done ();
 	}
 
 	static string On (GameObject obj) {

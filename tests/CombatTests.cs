@@ -16,15 +16,15 @@ public class CombatTests : Play {
 		Assert.True (guard.enemyAnim.GetBool ("Walk"));
 		Assert.True (guard.transform.position.z < 30);
 		Assert.False (EnemyControllerScript.isAttacking);
-		Assert.True (RunUntil (() => EnemyControllerScript.isAttacking, 15));
-		Assert.True (RunUntil (() => Scenes.guards [1].isShooting, 10));
+		Assert.True (Program.RunUntil (() => EnemyControllerScript.isAttacking, 15));
+		Assert.True (Program.RunUntil (() => Scenes.guards [1].isShooting, 10));
 		Assert.Equal (3, guard.enemyNavAgent.speed);
 		Assert.True (guard.enemyNavAgent.remainingDistance <= guard.stopingDistanceFromPlayer);
 		Assert.NotNull (Spawned ("Bullet"));
 		Assert.NotNull (Spawned ("ShootSound"));
-		Assert.True (RunUntil (() => guard.muzzleFlash.GetComponent<Renderer> ().enabled, 1));
-		Assert.True (RunUntil (() => Scenes.player.hitPoints < 100, 2));
-		Assert.True (RunUntil (() => guard.isReloading, 3));
+		Assert.True (Program.RunUntil (() => guard.muzzleFlash.GetComponent<Renderer> ().enabled, 1));
+		Assert.True (Program.RunUntil (() => Scenes.player.hitPoints < 100, 2));
+		Assert.True (Program.RunUntil (() => guard.isReloading, 3));
 	}
 
 	[Fact]
@@ -121,7 +121,7 @@ public class CombatTests : Play {
 	[Fact]
 	public void BulletsFlyForwardAndSpawnedEffectsGoAfterTheirDelay () {
 		Mission ();
-		Assert.True (RunUntil (() => Spawned ("Bullet") != null, 1));
+		Assert.True (Program.RunUntil (() => Spawned ("Bullet") != null, 1));
 		GameObject bullet = Spawned ("Bullet");
 		GameObject sound = Spawned ("ShootSound");
 		Engine.RunFrame ();

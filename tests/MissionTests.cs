@@ -146,7 +146,7 @@ public class MissionTests : Play {
 	public void EnemyFireKillsThePlayerAndTheFailedPanelShowsTwoSecondsLater () {
 		GameManager game = Mission ();
 		Scenes.player.hitPoints = 1;
-		Assert.True (RunUntil (() => FPSPlayer.isMissionFailed, 10));
+		Assert.True (Program.RunUntil (() => FPSPlayer.isMissionFailed, 10));
 		Assert.Equal (0, Scenes.player.hitPoints);
 		Run (1.9f);
 		Assert.False (game.MissionFailedPanel.activeSelf);

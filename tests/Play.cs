@@ -53,13 +53,6 @@ public abstract class Play {
 		}
 	}
 
-	protected static bool RunUntil (Func<bool> done, float seconds) {
-		for (float t = 0; t < seconds && !done (); t += Engine.fixedStep) {
-			Engine.RunFrame ();
-		}
-		return done ();
-	}
-
 	protected static GameObject Spawned (string name) {
 		return Engine.objects.FirstOrDefault (obj => obj.name == name + "(Clone)");
 	}
