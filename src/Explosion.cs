@@ -69,11 +69,9 @@ public class Explosion : MonoBehaviour {
 				}
 			
 			
-			// Damage is sent both up the hierarchy and to the collider's own object, so a receiver
-			// on the hit object itself gets ApplyDamage twice.
+			// Damage is sent up the hierarchy, which starts at the collider's own object, so each
+			// receiver gets ApplyDamage once.
 			hit.transform.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver); 
-			GameObject hitGameObject = hit.GetComponent<Collider>().gameObject;
-			hitGameObject.transform.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver); 
 			
 		}
 		// The barrel is removed only after the blast has been applied to everything in range.

@@ -95,6 +95,8 @@ public class CombatTests : Play {
 		crate.transform.position = new Vector3 (-1.5f, 0, 7);
 		crate.AddComponent<SphereCollider> ();
 		Rigidbody body = crate.AddComponent<Rigidbody> ();
+		EnemyDamage crateDamage = crate.AddComponent<EnemyDamage> ();
+		crateDamage.hitPoints = 1500;
 		Scenes.barrel.ApplyDamage (60);
 		Assert.Null (Spawned ("BlastEffect"));
 		Scenes.barrel.ApplyDamage (60);
@@ -104,6 +106,7 @@ public class CombatTests : Play {
 		Assert.True (Scenes.guards [1].GetComponent<EnemyDamage> ().dead);
 		Assert.False (Scenes.guards [0].GetComponent<EnemyDamage> ().dead);
 		Assert.Equal (1, GameManager.enemyDied);
+		Assert.Equal (1500 - Scenes.barrel.damage, crateDamage.hitPoints);
 		Engine.RunFrame ();
 		Assert.False (Scenes.barrel);
 	}
