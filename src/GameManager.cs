@@ -385,6 +385,9 @@ public class GameManager : MonoBehaviour {
 		admob.Admob.Instance().removeNativeBanner("gameManager");
 		storyPanel.SetActive (false);
 	}
+	void OnDestroy () {
+		Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
+	}
 	/// <summary>
 	/// A closed AdMob interstitial ends loading early instead of waiting for the full six seconds.
 	/// </summary>

@@ -98,6 +98,9 @@ public class MainMenuManager : MonoBehaviour {
         admob.Admob.Instance().removeNativeBanner("MainMenu");
         Application.LoadLevel("WeaponSelection");
 	}
+	void OnDestroy () {
+		Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
+	}
 	/// <summary>
 	/// When the interstitial closes, loading ends and the main menu native banner, tagged
 	/// "MainMenu", is shown; other screens remove it by that tag.

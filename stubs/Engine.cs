@@ -41,7 +41,7 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// One frame: Start for scripts that have not started, FixedUpdate (while time runs), Update,
-		/// the agents' steps, then what was destroyed goes and a scene asked for loads.
+		/// the agents' steps, then what was destroyed goes (OnDestroy) and a scene asked for loads.
 		/// </summary>
 		public static void RunFrame () {
 			Time.deltaTime = fixedStep * Time.timeScale;
@@ -74,7 +74,7 @@ namespace UnityEngine {
 
 		static void Load (int index) {
 			foreach (GameObject obj in objects) {
-				obj.destroyed = true;
+				Destroyed (obj);
 			}
 			objects.Clear ();
 			destroyTimers.Clear ();
@@ -92,10 +92,23 @@ namespace UnityEngine {
 			foreach (GameObject obj in objects.ToArray ()) {
 				for (Transform t = obj.transform; t != null; t = t.parent) {
 					if (t.gameObject == target) {
-						obj.destroyed = true;
+						Destroyed (obj);
 						objects.Remove (obj);
 						break;
 					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Marks the object destroyed and calls OnDestroy on its scripts that have started.
+		/// </summary>
+		static void Destroyed (GameObject obj) {
+			obj.destroyed = true;
+			foreach (Component component in obj.components) {
+				MonoBehaviour script = component as MonoBehaviour;
+				if (script != null && script.started) {
+					Call (script, "OnDestroy");
 				}
 			}
 		}

@@ -30,6 +30,8 @@ public class MenuTests : Play {
 		Assert.True (menu.soundOn.activeSelf);
 		Assert.Equal (1, Said ("Admob: interstitial shown"));
 		Assert.True (BannerShown ("MainMenu"));
+		Mission ();
+		Assert.Equal (1, Said ("native banner MainMenu shown"));
 	}
 
 	[Fact]
