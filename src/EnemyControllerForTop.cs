@@ -99,8 +99,8 @@ public class EnemyControllerForTop : MonoBehaviour {
 		if (shootingTimer > 0 ) {
 			reloadTimer = 3f; 
 			shootingTimer -= Time.deltaTime;
+			enemyAnim.SetBool ("Reload", false);
 			enemyAnim.SetBool ("Shoot", true);
-			EnemyGunShots ();
 			isShooting = true;
 			isReloading = false;
 			EnemyGunShots ();
