@@ -119,9 +119,8 @@ public class EnemyControllerScript : MonoBehaviour {
 	void FixedRaycasts()
 	{	
 		Vector3 rayDirection = transform.TransformDirection(new Vector3(0f, 0f, 1f));
-		// Eye point is 1 unit up; localPosition is used as a world origin, so it matches the body
-		// only when the guard has no parent.
-		Vector3 rayDirection1 = new Vector3 (transform.localPosition.x, transform.localPosition.y + 1f, transform.localPosition.z );
+		// Eye point is 1 unit above the guard's world position.
+		Vector3 rayDirection1 = new Vector3 (transform.position.x, transform.position.y + 1f, transform.position.z );
 		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(45, transform.up) * rayDirection * wideRayLength , Color.white);
 		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(-45, transform.up) * rayDirection * wideRayLength ,  Color.white);
 		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(15, transform.up) * rayDirection * tightRayLength ,  Color.white);
