@@ -256,8 +256,8 @@ public class EnemyControllerScript : MonoBehaviour {
 		// 0.
 		if (currentFrame == 0)
 		{
-			GameObject soundObject = Instantiate(shootSound, transform.position, transform.rotation) as GameObject;
-			GameObject bulletObject = Instantiate(bulletInstantiate, aimPoint.transform.position, aimPoint.transform.rotation) as GameObject;
+			Instantiate(shootSound, transform.position, transform.rotation);
+			Instantiate(bulletInstantiate, aimPoint.transform.position, aimPoint.transform.rotation);
 			rayCastTimeStart = true;
 			 if (rayCastStart) 
 			 {

@@ -118,7 +118,7 @@ public class GameManager : MonoBehaviour {
 			objectiveCompleteText.SetActive(true);
 		
 			if(fadeInstantiate == true){
-				GameObject fadeobj = Instantiate(levelLoadFadeObj) as GameObject;
+				Instantiate(levelLoadFadeObj);
 				fadeInstantiate = false;
 			}
 
@@ -392,7 +392,6 @@ public class GameManager : MonoBehaviour {
 	/// A closed AdMob interstitial ends loading early instead of waiting for the full six seconds.
 	/// </summary>
 	private void onInterstitialEvent( string eventName, string msg ){
-		var ad = Admob.Instance();
 		if ( eventName == AdmobEvent.onAdClosed ){
 			isLoading = false;
 			admob.Admob.Instance().removeNativeBanner("WeaponSelection");

@@ -106,7 +106,6 @@ public class MainMenuManager : MonoBehaviour {
 	/// "MainMenu", is shown; other screens remove it by that tag.
 	/// </summary>
 	private void onInterstitialEvent( string eventName, string msg ){
-		var ad = Admob.Instance();
 		if ( eventName == AdmobEvent.onAdClosed ){
 			isLoading = false;
 			admob.Admob.Instance().showNativeBannerRelative(new admob.AdSize(360, 132), admob.AdPosition.TOP_RIGHT, 0, "YOUR_ADMOB_MAINMENU_NATIVE_BANNER_ID","MainMenu");
