@@ -118,64 +118,64 @@ public class EnemyControllerScript : MonoBehaviour {
 
 	void FixedRaycasts()
 	{	
-		Vector3 rayDirection = transform.TransformDirection(new Vector3(0f, 0f, 1f));
+		Vector3 rayDirection = transform.TransformDirection(Vector3.forward);
 		// Eye point is 1 unit above the guard's world position.
-		Vector3 rayDirection1 = new Vector3 (transform.position.x, transform.position.y + 1f, transform.position.z );
-		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(45, transform.up) * rayDirection * wideRayLength , Color.white);
-		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(-45, transform.up) * rayDirection * wideRayLength ,  Color.white);
-		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(15, transform.up) * rayDirection * tightRayLength ,  Color.white);
-		Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(-15, transform.up) * rayDirection * tightRayLength ,  Color.white);
-		Debug.DrawRay(rayDirection1,Quaternion.AngleAxis(80, transform.up)  * rayDirection* sideRayLength ,  Color.white);
-		Debug.DrawRay(rayDirection1,Quaternion.AngleAxis(-80, transform.up)  * rayDirection* sideRayLength ,  Color.white);
+		Vector3 eyePoint = new Vector3 (transform.position.x, transform.position.y + 1f, transform.position.z );
+		Debug.DrawRay(eyePoint, Quaternion.AngleAxis(45, transform.up) * rayDirection * wideRayLength , Color.white);
+		Debug.DrawRay(eyePoint, Quaternion.AngleAxis(-45, transform.up) * rayDirection * wideRayLength ,  Color.white);
+		Debug.DrawRay(eyePoint, Quaternion.AngleAxis(15, transform.up) * rayDirection * tightRayLength ,  Color.white);
+		Debug.DrawRay(eyePoint, Quaternion.AngleAxis(-15, transform.up) * rayDirection * tightRayLength ,  Color.white);
+		Debug.DrawRay(eyePoint,Quaternion.AngleAxis(80, transform.up)  * rayDirection* sideRayLength ,  Color.white);
+		Debug.DrawRay(eyePoint,Quaternion.AngleAxis(-80, transform.up)  * rayDirection* sideRayLength ,  Color.white);
 		// Each ray reports only its first collider; if that is a trigger, part of this guard, or
 		// not tagged Player, no alarm is raised, so walls block sight.
 		RaycastHit hit = new RaycastHit(); 
-		if (Physics.Raycast(rayDirection1, Quaternion.AngleAxis(45, transform.up) * rayDirection, out hit, wideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform)) 
+		if (Physics.Raycast(eyePoint, Quaternion.AngleAxis(45, transform.up) * rayDirection, out hit, wideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform)) 
 		{
-			Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(45, transform.up) * rayDirection * wideRayLength , Color.red);
+			Debug.DrawRay(eyePoint, Quaternion.AngleAxis(45, transform.up) * rayDirection * wideRayLength , Color.red);
 			
 			if(hit.collider.tag == "Player")
 			{
 				isAttacking = true;
 			}
 		}
-		if (Physics.Raycast(rayDirection1, Quaternion.AngleAxis(-45, transform.up) * rayDirection, out hit, wideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform))  
+		if (Physics.Raycast(eyePoint, Quaternion.AngleAxis(-45, transform.up) * rayDirection, out hit, wideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform))  
 		{
-			Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(-45, transform.up) *  rayDirection * wideRayLength , Color.red);
+			Debug.DrawRay(eyePoint, Quaternion.AngleAxis(-45, transform.up) *  rayDirection * wideRayLength , Color.red);
 			if(hit.collider.tag == "Player")
 			{
 				isAttacking = true;
 			}
 		}
 		
-		if (Physics.Raycast(rayDirection1, Quaternion.AngleAxis(15, transform.up) * rayDirection, out hit, tightRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform))  
+		if (Physics.Raycast(eyePoint, Quaternion.AngleAxis(15, transform.up) * rayDirection, out hit, tightRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform))  
 		{
-			Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(15, transform.up) *  rayDirection * tightRayLength , Color.red);
+			Debug.DrawRay(eyePoint, Quaternion.AngleAxis(15, transform.up) *  rayDirection * tightRayLength , Color.red);
 			if(hit.collider.tag == "Player")
 			{
 				isAttacking = true;
 			}
 		}
-		if (Physics.Raycast(rayDirection1, Quaternion.AngleAxis(-15, transform.up) * rayDirection, out hit, tightRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform))
+		if (Physics.Raycast(eyePoint, Quaternion.AngleAxis(-15, transform.up) * rayDirection, out hit, tightRayLength, obstacleLayers.value) && hit.collider.isTrigger == false && (hit.transform.root != transform))
 		{
-			Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(-15, transform.up) *  rayDirection * tightRayLength , Color.red); 
+			Debug.DrawRay(eyePoint, Quaternion.AngleAxis(-15, transform.up) *  rayDirection * tightRayLength , Color.red); 
 			if(hit.collider.tag == "Player")
 			{
 				isAttacking = true;
 			}
 		}
 		
-		if (Physics.Raycast(rayDirection1, Quaternion.AngleAxis(80, transform.up) * rayDirection, out hit, sideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false  && (hit.transform.root != transform) )
+		if (Physics.Raycast(eyePoint, Quaternion.AngleAxis(80, transform.up) * rayDirection, out hit, sideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false  && (hit.transform.root != transform) )
 		{
-			Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(80, transform.up) *  rayDirection * sideRayLength , Color.red);
+			Debug.DrawRay(eyePoint, Quaternion.AngleAxis(80, transform.up) *  rayDirection * sideRayLength , Color.red);
 			if(hit.collider.tag == "Player")
 			{
 				isAttacking = true;
 			}
 		}
-		if (Physics.Raycast(rayDirection1, Quaternion.AngleAxis(-80, transform.up) * rayDirection, out hit, sideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false  && (hit.transform.root != transform))
+		if (Physics.Raycast(eyePoint, Quaternion.AngleAxis(-80, transform.up) * rayDirection, out hit, sideRayLength, obstacleLayers.value) && hit.collider.isTrigger == false  && (hit.transform.root != transform))
 		{
-			Debug.DrawRay(rayDirection1, Quaternion.AngleAxis(-80, transform.up) *  rayDirection * sideRayLength, Color.red);
+			Debug.DrawRay(eyePoint, Quaternion.AngleAxis(-80, transform.up) *  rayDirection * sideRayLength, Color.red);
 			if(hit.collider.tag == "Player")
 			{
 				isAttacking = true;
