@@ -117,11 +117,11 @@ public class EnemyControllerForTop : MonoBehaviour {
 
 	 public void DamageAppliedtoPlayer()
 	{
-		Vector3 rayDirection1 = aimPoint.transform.TransformDirection (Vector3.forward * 100);
+		Vector3 rayDirection = aimPoint.transform.TransformDirection (Vector3.forward * 100);
 		
 		// No max distance is passed, so the ray is unbounded; only the first collider it meets can
 		// take damage.
-		if (Physics.Raycast (aimPoint.transform.position, rayDirection1, out hit)) 
+		if (Physics.Raycast (aimPoint.transform.position, rayDirection, out hit)) 
 		{
 			if (hit.collider.gameObject.GetComponent<FPSPlayer> ()) 
 			{

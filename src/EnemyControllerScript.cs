@@ -236,9 +236,9 @@ public class EnemyControllerScript : MonoBehaviour {
 
 	public void DamageAppliedtoPlayer()
 	{
-		Vector3 rayDirection1 = aimPoint.transform.TransformDirection (Vector3.forward * 100);
+		Vector3 rayDirection = aimPoint.transform.TransformDirection (Vector3.forward * 100);
 		
-		if (Physics.Raycast (aimPoint.transform.position, rayDirection1, out hit)) 
+		if (Physics.Raycast (aimPoint.transform.position, rayDirection, out hit)) 
 		{
 			if (hit.collider.gameObject.GetComponent<FPSPlayer> ()) 
 			{
